@@ -41,8 +41,8 @@ public class Globals : MonoBehaviour
 	public static int sound;
 	public static int controlType;
     public static string defaultPlayerName ;
-    public static int defaultSound;
-    public static int defaultControlType ;
+    public static int defaultSound = 1;
+    public static int defaultControlType = 1;
 
     /// <summary>
     /// Scene references are resolved in Awake so other scripts can use them from their Start; the

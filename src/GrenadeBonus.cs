@@ -28,13 +28,21 @@ public class GrenadeBonus : MonoBehaviour
             Destroy(this.gameObject);
     }
 
+    /// <summary>
+    /// What the pickup gives; BubbleBonus and WarpBonus give theirs through the same pickup.
+    /// </summary>
+    public virtual void Activate()
+    {
+        Globals.player.ActivateGrenades();
+    }
+
     public virtual void OnTriggerEnter2D(Collider2D col)
     {
         // Layer 8 on the collider's root is treated as the player; isPicked prevents a second
         // pickup while the sound plays.
         if (col.transform.root.gameObject.layer == 8 && Globals.gameState != State.gameOver && !isPicked)
         {
-            Globals.player.ActivateGrenades();
+            Activate();
             this.audio.Play();
             Color spriteColor = ((SpriteRenderer)this.GetComponent(typeof(SpriteRenderer))).color;
             // Alpha is zeroed here, though Update immediately lerps it from 1 down again.

@@ -106,9 +106,9 @@ public class MachineGun : MonoBehaviour {
 					if( !hit.collider.name.Equals("Jetpack") ) {
 						if( hit.rigidbody.gameObject.layer != 8 || !Globals.player.warpFlag || Globals.player.bubbleFlag ){
 							GameObject bulletSpark = (GameObject)Object.Instantiate( Globals.data.prefabs.bulletSpark, hit.point, Quaternion.identity );
-							float val = bulletSpark.transform.localScale.x * sign;
+							float sparkScaleX = bulletSpark.transform.localScale.x * sign;
 							Vector3 sc = bulletSpark.transform.localScale;
-							sc.x = val;
+							sc.x = sparkScaleX;
 							bulletSpark.transform.localScale = sc;
 						}
 					}
