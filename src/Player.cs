@@ -315,6 +315,11 @@ public class Player : MonoBehaviour
         }
         yield return null;
     }
+    // The loop's last frame falls just short of the end of the ease, so the speed and the sides
+    // are set to where the ease ends.
+    Globals.gameSpeed = oldGameSpeed;
+    Globals.levelLeft.transform.localScale = new Vector3(1, Globals.levelLeft.transform.localScale.y, Globals.levelLeft.transform.localScale.z);
+    Globals.levelRight.transform.localScale = new Vector3(1, Globals.levelRight.transform.localScale.y, Globals.levelRight.transform.localScale.z);
 
     // The flags are cleared only after the loop finishes, so until then FixedUpdate keeps forcing
     // thrust on.
