@@ -114,6 +114,21 @@ public class HazardTests : Run {
 	}
 
 	[Fact]
+	public void LeavingAPlatformZoneWhileFallingWithThrustStopsTheFall () {
+		Do("play");
+		Globals.gameSpeed = 0;
+		Do("wait 0.3");
+		Input.SetKey(KeyCode.UpArrow, true);
+		Engine.Run(0.3f);
+		Vector2 head = player.ragdoll.bodyInfo.head.limb.position;
+		Place(Globals.data.prefabs.platform, head.x, head.y + 0.4f);
+		Engine.Run(0.05f);
+		player.ragdoll.bodyInfo.SetVelocityY(-3);
+		Engine.Run(0.1f);
+		Near(0, player.body.velocity.y, 0.5f);
+	}
+
+	[Fact]
 	public void DeathMakesARagdollAndTheDebugKeysWork () {
 		Do("play");
 		Do("key space");
