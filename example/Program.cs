@@ -93,11 +93,11 @@ public static class Program {
 		string[] screens = { "main", "pause", "hud", "buttons", "grenade", "fader" };
 		GameObject[] shown = { menu.scrMain, menu.scrPause, Globals.game.distanceText.transform.parent.gameObject, menu.buttonsControlPanel, menu.btnGrenade, Globals.game.screenFader.gameObject };
 		string state = new[] { "menu", "game", "paused", "gameOver", "startAnim" }[Globals.gameState];
-		return string.Format("t={0:0.00} state={1} distance={2} fuel={3:0.00} lamp={4} torso={5} camera={6} size={7:0.00} shown=[{8}] best={9} warp={10} bubble={11} speed={12:0.0} | {13}",
+		return string.Format("t={0:0.00} state={1} distance={2} fuel={3:0.00} lamp={4} torso={5} camera={6} size={7:0.00} shown=[{8}] best={9} warp={10} bubble={11} speed={12:0.0} sound={13} | {14}",
 			Time.time, state, shown[2].activeSelf ? Globals.game.distanceText.text : "hidden", player.fuel, player.fuelIndicator.lamp.activeSelf ? "on" : "off",
 			(Vector2)player.body.transform.position, (Vector2)camera.transform.position, camera.orthographicSize,
 			string.Join(",", screens.Where((s, i) => shown[i].activeSelf)), menu.bestScoreText.text, player.warpFlag ? "on" : "off", player.bubbleFlag ? "on" : "off",
-			Globals.gameSpeed, Counts());
+			Globals.gameSpeed, AudioListener.volume, Counts());
 	}
 
 	static string Counts () {

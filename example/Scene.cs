@@ -80,7 +80,7 @@ public static class Scene {
 		GameObject bottom = new GameObject("BottomTrigger");
 		bottom.transform.position = new Vector3(0, -10, 0);
 		bottom.AddComponent<BottomTrigger>();
-		Box(bottom, 40, 6, true);
+		Box(bottom, 10000, 6, true);
 	}
 
 	static Prefabs Prefabs () {

@@ -50,7 +50,7 @@ public class FlightTests : Run {
 		Do("wait 0.1");
 		Assert.True(player.fuelIndicator.lamp.activeSelf);
 		Assert.Equal(Color.Lerp(Color.red, new Color(0, 0.5f, 0), 0.1f), player.fuelIndicator.GetComponent<SpriteRenderer>().color);
-		Do("hold up 1");
+		Do("hold up+left 1");
 		Assert.Equal(0, player.fuel);
 		Assert.Equal(State.gameOver, Globals.gameState);
 		Assert.False(player.jetpack.nozzleFireIdleLf.activeSelf);

@@ -81,23 +81,23 @@ namespace UnityEngine
 		public static float Sign(float f) { return f >= 0 ? 1 : -1; }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 
-		/// <summary>Smooth value noise in 0..1: hashed lattice values blended with a smoothstep.</summary>
+		/// <summary>Smooth gradient noise in 0..1; 0.5 on the whole-number lattice.</summary>
 		public static float PerlinNoise(float x, float y)
 		{
 			int ix = (int)Math.Floor(x), iy = (int)Math.Floor(y);
 			float fx = x - ix, fy = y - iy;
-			fx = fx * fx * (3 - 2 * fx);
-			fy = fy * fy * (3 - 2 * fy);
-			float top = Lerp(Lattice(ix, iy), Lattice(ix + 1, iy), fx);
-			float bottom = Lerp(Lattice(ix, iy + 1), Lattice(ix + 1, iy + 1), fx);
-			return Lerp(top, bottom, fy);
+			float u = fx * fx * (3 - 2 * fx), v = fy * fy * (3 - 2 * fy);
+			float bottom = Lerp(Gradient(ix, iy, fx, fy), Gradient(ix + 1, iy, fx - 1, fy), u);
+			float top = Lerp(Gradient(ix, iy + 1, fx, fy - 1), Gradient(ix + 1, iy + 1, fx - 1, fy - 1), u);
+			return Clamp01(0.5f + 0.5f * Lerp(bottom, top, v));
 		}
 
-		static float Lattice(int x, int y)
+		static float Gradient(int x, int y, float dx, float dy)
 		{
 			uint h = (uint)(x * 374761393 + y * 668265263);
 			h = (h ^ (h >> 13)) * 1274126177;
-			return (h ^ (h >> 16)) / (float)uint.MaxValue;
+			h ^= h >> 16;
+			return ((h & 1) == 0 ? dx : -dx) + ((h & 2) == 0 ? dy : -dy);
 		}
 	}
 
