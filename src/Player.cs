@@ -303,7 +303,9 @@ public class Player : MonoBehaviour
     Bomb.Delete();
     while (Time.time < t) {
         print("update warp");
-        if (Time.time - timer < 1) {
+        // Lerp clamps, so the ease in settles on 12 and 0.1 and holds them until second 4; a
+        // window of one second alone would leave them a frame short of those values.
+        if (Time.time - timer < 4) {
             Globals.gameSpeed = Mathf.Lerp(oldGameSpeed, 12, Time.time - timer);
             Globals.levelLeft.transform.localScale = new Vector3(Mathf.Lerp(1, 0.1f, Time.time - timer), Globals.levelLeft.transform.localScale.y, Globals.levelLeft.transform.localScale.z);
             Globals.levelRight.transform.localScale = new Vector3(Mathf.Lerp(1, 0.1f, Time.time - timer), Globals.levelRight.transform.localScale.y, Globals.levelRight.transform.localScale.z);
