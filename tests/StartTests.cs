@@ -15,11 +15,11 @@ public class StartTests : Run {
 		Assert.Equal(3, Globals.screenRight, 3);
 		Assert.Equal(5, Globals.screenTop, 3);
 		Assert.Equal(-5, Globals.screenBottom, 3);
-		Assert.Equal(-2.5f, Camera.main.transform.position.y);
-		Assert.Equal(2.5f, Camera.main.orthographicSize);
 		Assert.True(Globals.menu.scrMain.activeSelf);
 		Assert.Equal("000123", Globals.menu.bestScoreText.text);
 		Engine.Run(1);
+		Assert.Equal(-2.5f, Camera.main.transform.position.y);
+		Assert.Equal(2.5f, Camera.main.orthographicSize);
 		Assert.Equal(State.menu, Globals.gameState);
 		Near(0.45f, torso.x, 0.001f);
 		Near(-3.74f, torso.y, 0.001f);
