@@ -14,7 +14,7 @@ namespace UnityEngine
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Object> pendingDestroy = new List<Object>();
 		internal static List<KeyValuePair<MonoBehaviour, IEnumerator>> coroutines = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
-		static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<Tuple<Type, string>, MethodInfo> messages = new Dictionary<Tuple<Type, string>, MethodInfo>();
 		static bool loading;
 		static float fixedTime;
 		/// <summary>How many messages and coroutines threw; the engine logs each and carries on.</summary>
@@ -91,7 +91,7 @@ namespace UnityEngine
 				b.started = true;
 				Send(b, "Start");
 			}
-			string key = b.GetType().FullName + "." + message;
+			var key = Tuple.Create(b.GetType(), message);
 			if (!messages.TryGetValue(key, out MethodInfo method))
 			{
 				for (Type type = b.GetType(); method == null && type != typeof(MonoBehaviour); type = type.BaseType)
