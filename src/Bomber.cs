@@ -31,7 +31,7 @@ public class Bomber : MonoBehaviour {
 			pos.y = 4+Mathf.Sin (Time.time*3)/2;
 			rigidbody2D.position = pos;
 			//bombs
-			if (Mathf.Abs (Mathf.Abs (transform.position.x) - Mathf.Abs (Globals.player.ragdoll.bodyInfo.body.limb.transform.position.x)) < 0.5f && Time.time > bombTimer) {
+			if (Mathf.Abs (transform.position.x - Globals.player.ragdoll.bodyInfo.body.limb.transform.position.x) < 0.5f && Time.time > bombTimer) {
 				DropBomb();
 				// Next drop comes 2.5 to 4 seconds later.
 				bombTimer = Time.time+Random.Range(2.5f,4);
@@ -71,6 +71,11 @@ public class Bomber : MonoBehaviour {
 	
 	void DropBomb () {
 		GameObject bomb = Instantiate(Globals.data.prefabs.bomb, transform.position, Quaternion.identity) as GameObject;
+	}
+	
+	// However the bomber goes (flown off, blown up or cleared by a reset), another may come.
+	void OnDestroy () {
+		Bomber.bomberFlag = false;
 	}
 	
 	//warp forced hide

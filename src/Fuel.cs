@@ -44,6 +44,7 @@ public class Fuel : MonoBehaviour {
 			pickColor.a = 0;
 			((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).color = pickColor;
 			scaleTimer = Time.time;
+			startScale = transform.localScale.x;
 			isPicked = true;
 		}
 	}

@@ -5,6 +5,7 @@ using System.Collections;
 public class Grenade : MonoBehaviour
 {
     public SpriteRenderer flash;
+    private bool isBlinking = false;
 
 	public Grenade() {
 	}
@@ -16,10 +17,12 @@ public class Grenade : MonoBehaviour
 	    // Eases toward a fixed point above the origin, closing 4 times the frame time of the
 	    // remaining gap each frame.
 	    this.transform.position = Vector2.Lerp(this.transform.position, new Vector2(0, 2.2f), 4f * Time.deltaTime);
-	    // Close enough counts as arrived; Update keeps running while Blink waits, so Blink can be
-	    // started on several frames.
-	    if (Vector2.Distance(this.transform.position, new Vector2(0, 2.2f)) < 0.2f)
+	    // Close enough counts as arrived; Update keeps running while Blink waits, so isBlinking
+	    // starts Blink once.
+	    if (Vector2.Distance(this.transform.position, new Vector2(0, 2.2f)) < 0.2f && !isBlinking) {
+            isBlinking = true;
             StartCoroutine(Blink());
+        }
     }
     public virtual IEnumerator Blink()
     {

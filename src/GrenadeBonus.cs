@@ -49,6 +49,7 @@ public class GrenadeBonus : MonoBehaviour
             spriteColor.a = 0;
             ((SpriteRenderer)this.GetComponent(typeof(SpriteRenderer))).color = spriteColor;
             scaleTimer = Time.time;
+            startScale = this.transform.localScale.x;
             isPicked = true;
         }
     }

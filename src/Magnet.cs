@@ -33,7 +33,7 @@ public class Magnet : MonoBehaviour {
 			
 		// The +1 caps volume at 5/6 even when level with the player. Volume is zero beyond 5 units
 		// of horizontal gap.
-		alpha = Mathf.Lerp(1, 0, (Mathf.Abs( Mathf.Abs (this.transform.position.x) - Mathf.Abs (Globals.player.body.transform.position.x) ) + 1)/6);
+		alpha = Mathf.Lerp(1, 0, (Mathf.Abs( this.transform.position.x - Globals.player.body.transform.position.x ) + 1)/6);
 		this.audio.volume = Mathf.Lerp( 0.6f, 0, (Mathf.Abs( this.transform.position.y ) - 5) / 2 ) * alpha;
 
 		if( Time.time > this.timer ) {

@@ -79,8 +79,9 @@ public class Player : MonoBehaviour
         bool isObstacleMagnetInRage;
         isObstacleMagnetInRage = false;
         for (int x = 0; x < obstacleMagnets.Length; x++) {
-            // The magnet range of 2.5 units counts only while the shield is up and warp is off.
-            if (Vector2.Distance(obstacleMagnets[x].transform.position, transform.position) < 2.5f && !warpFlag && bubbleFlag) {
+            // The magnet range of 2.5 units counts only while the shield is down and warp is off,
+            // as the magnet pulls only then.
+            if (Vector2.Distance(obstacleMagnets[x].transform.position, transform.position) < 2.5f && !warpFlag && !bubbleFlag) {
                 isObstacleMagnetInRage = true;
             }
         }

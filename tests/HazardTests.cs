@@ -50,9 +50,15 @@ public class HazardTests : Run {
 		Hover();
 		float y = torso.y;
 		Transform magnet = Place(Globals.data.prefabs.magnetPlatform, torso.x + 1, torso.y - 1.4f).transform.GetChild(3);
+		// Out of reach on the other side: its sound follows the real horizontal gap.
+		AudioSource far = Place(Globals.data.prefabs.magnetPlatform, -torso.x, torso.y + 3).transform.GetChild(3).audio;
+		float x = torso.x;
 		Do("wait 1");
 		Near(45, magnet.eulerAngles.z, 5);
 		Assert.True(torso.y < y - 0.1f);
+		// No thrust and no shield: the pull sideways is not cancelled.
+		Assert.True(torso.x > x + 0.2f);
+		Near(0.6f * (1 - (torso.x + x + 1) / 6), far.volume, 0.02f);
 	}
 
 	[Fact]
@@ -62,13 +68,26 @@ public class HazardTests : Run {
 		Do("wait 2");
 		Near(4, bomber.transform.position.y, 0.5f);
 		Assert.True(Bomber.bomberFlag);
-		Do("wait 2");
+		// Held on the other side of the centre line, it drops nothing.
+		for (int i = 0; i < 90; i++) {
+			bomber.transform.position = new Vector3(-torso.x, bomber.transform.position.y, 0);
+			Engine.Frame(1 / 60f);
+		}
+		Assert.Equal(0, Count<Bomb>());
+		Do("wait 1");
 		Near(torso.x, bomber.transform.position.x, 0.1f);
 		Assert.Equal(1, Count<Bomb>());
-		Do("wait 8");
+		Do("wait 7.5");
 		Assert.True(bomber.transform.position.y > 4.5f);
 		Do("wait 1.5");
 		Assert.False(bomber);
+		Assert.False(Bomber.bomberFlag);
+
+		Start(1);
+		bomber = Place(Globals.data.prefabs.bomber, 2, 10);
+		Do("wait 0.1");
+		bomber.GetComponent<Explosive>().Explode(0);
+		Do("wait 0.1");
 		Assert.False(Bomber.bomberFlag);
 	}
 

@@ -164,7 +164,9 @@ namespace UnityEngine
 			}
 			else if (o is GameObject gameObject && !gameObject.destroyed)
 			{
-				foreach (GameObject d in new[] { gameObject }.Concat(Descendants(gameObject.transform)).ToList())
+				List<GameObject> hierarchy = new[] { gameObject }.Concat(Descendants(gameObject.transform)).ToList();
+				foreach (MonoBehaviour b in Behaviours(hierarchy, false)) if (b.started) Send(b, "OnDestroy");
+				foreach (GameObject d in hierarchy)
 				{
 					d.destroyed = true;
 					d.components.ForEach(c => c.destroyed = true);
