@@ -23,9 +23,9 @@ public class Bomb : MonoBehaviour {
 	}
 	
 	public void Explode (bool killPlayer) {
-		GameObject explode = Instantiate (Globals.data.prefabs.explosion,transform.position, Quaternion.identity) as GameObject;
-		explode.audio.pitch = Random.Range(0.8f,1);
-		explode.transform.localScale = new Vector3(2.5f,2.5f,1);
+		GameObject explosion = Instantiate (Globals.data.prefabs.explosion,transform.position, Quaternion.identity) as GameObject;
+		explosion.audio.pitch = Random.Range(0.8f,1);
+		explosion.transform.localScale = new Vector3(2.5f,2.5f,1);
 		//player death
 		if (killPlayer || Vector2.Distance (Globals.player.ragdoll.bodyInfo.body.limb.transform.position, transform.position) < 1) {
 			if (Globals.gameState!=State.gameOver) {

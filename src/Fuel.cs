@@ -15,13 +15,13 @@ public class Fuel : MonoBehaviour {
 		//picking animation
 		if (isPicked) {
 			//scale
-			float roadScale = Mathf.Lerp(startScale,8,(Time.time-scaleTimer)*5);
-			transform.localScale = new Vector3(roadScale,roadScale,1);
+			float scale = Mathf.Lerp(startScale,8,(Time.time-scaleTimer)*5);
+			transform.localScale = new Vector3(scale,scale,1);
 			//alpha
-			float roadAlpha = Mathf.Lerp(1,0,(Time.time-scaleTimer)*5);
-			Color roadColor = ((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).color;
-			roadColor.a = roadAlpha;
-			((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).color = roadColor;
+			float alpha = Mathf.Lerp(1,0,(Time.time-scaleTimer)*5);
+			Color spriteColor = ((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).color;
+			spriteColor.a = alpha;
+			((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).color = spriteColor;
 		}
 		//destroy
 		if (isPicked && !audio.isPlaying && (Time.time-scaleTimer)*5 > 1) Destroy(gameObject);

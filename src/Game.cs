@@ -9,7 +9,7 @@ public class Game : MonoBehaviour
     public bool resetFlag = false;
     public bool inProcess = false; // indicate that the process is running
     public Text distanceText;
-    private float distTemp = 0;
+    private float distance = 0;
 	
 	public Game() {
 	}
@@ -21,10 +21,10 @@ public class Game : MonoBehaviour
        {
            // Distance grows by five units per unit of game speed each second; at speed 4 that is
            // 20 per second, so 3.5 seconds adds 70.
-           distTemp += Globals.gameSpeed * 5f * Time.deltaTime;
+           distance += Globals.gameSpeed * 5f * Time.deltaTime;
            // Score is the whole part of the accumulated distance, so fractional progress carries
            // over between frames instead of being lost.
-           Globals.score = Mathf.FloorToInt(distTemp);
+           Globals.score = Mathf.FloorToInt(distance);
            distanceText.text = Sys.NormalizeTextScore(Globals.score.ToString());
         }
     }
@@ -110,7 +110,7 @@ public class Game : MonoBehaviour
                 Fuel.threshold = 0.75f;
                 Globals.menu.scrMain.SetActive(true);
                 distanceText.transform.parent.gameObject.SetActive(false);
-                distTemp = 0;
+                distance = 0;
                 Globals.menu.UpdateLabels();
                 Globals.menu.btnGrenade.SetActive(false);
                 Bomb.Delete();

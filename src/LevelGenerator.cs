@@ -6,7 +6,7 @@ public class LevelGenerator : MonoBehaviour {
 	private float timer;
 	private int oldGameState;
 	private float fuelTimer;
-	private float fuelTimerCoof;
+	private float fuelTimerOffset;
 	private float generalTimer;
 
 	private float genHeight;
@@ -15,42 +15,42 @@ public class LevelGenerator : MonoBehaviour {
 		this.timer = Time.time + 3;
 		// This random delay is added to generalTimer and then subtracted again in Update, so it
 		// cancels out of the row spacing.
-		fuelTimerCoof = Random.Range (0, 50f);
-		this.fuelTimer = Time.time + this.fuelTimerCoof;
+		fuelTimerOffset = Random.Range (0, 50f);
+		this.fuelTimer = Time.time + this.fuelTimerOffset;
 		genHeight = 10;
 	}
 
 	public void Update () {
-		// generalTimer is set to now + fuelTimerCoof + 1.8, and this test subtracts fuelTimerCoof.
+		// generalTimer is set to now + fuelTimerOffset + 1.8, and this test subtracts fuelTimerOffset.
 		// A new row therefore spawns every 1.8 s while the game runs and no warp is active.
-		if( Globals.gameState == State.game && !Globals.player.warpFlag && Time.time > generalTimer - this.fuelTimerCoof ) {
-			GameObject createObst = null;
-			GameObject createBonus = null;
-			GameObject createLine = null;
+		if( Globals.gameState == State.game && !Globals.player.warpFlag && Time.time > generalTimer - this.fuelTimerOffset ) {
+			GameObject obstacle = null;
+			GameObject fuel = null;
+			GameObject line = null;
 			// About 82% of rows are platform lines and 18% are single obstacles.
 			if( Random.value < 0.82f ) {
-				createLine = this.CreateLine();
+				line = this.CreateLine();
 			} else {
-				createObst = this.CreateObstacle();
+				obstacle = this.CreateObstacle();
 			}
 			// A fuel pickup comes with every row.
-			createBonus = this.CreateBonus( 0 );
-			if( createLine ) {
+			fuel = this.CreateBonus( 0 );
+			if( line ) {
 				// If the fuel lies within 1 unit vertically of the line, it moves 1.5 to 2 units
 				// away from it. When the two are level, Mathf.Sign(0) is 1, so the fuel moves up.
-				if( Mathf.Abs(createBonus.transform.position.y - createLine.transform.position.y) < 1 ){
-					float val = createBonus.transform.position.y + Random.Range(1.5f, 2) * Mathf.Sign(createBonus.transform.position.y - createLine.transform.position.y);
-					Vector3 pos = createBonus.transform.position;
+				if( Mathf.Abs(fuel.transform.position.y - line.transform.position.y) < 1 ){
+					float val = fuel.transform.position.y + Random.Range(1.5f, 2) * Mathf.Sign(fuel.transform.position.y - line.transform.position.y);
+					Vector3 pos = fuel.transform.position;
 					pos.y = val;
-					createBonus.transform.position = pos;
+					fuel.transform.position = pos;
 				}
 			}
 			// With an obstacle row, the fuel is centred at x = 0.
-			if( createObst ) {
+			if( obstacle ) {
 				int val = 0;
-				Vector3 pos = createBonus.transform.position;
+				Vector3 pos = fuel.transform.position;
 				pos.x = val;
-				createBonus.transform.position = pos;
+				fuel.transform.position = pos;
 			}
 
 			// About 6% of rows get an extra pickup. The integer Random.Range(1,4) yields 1 to 3:
@@ -58,16 +58,16 @@ public class LevelGenerator : MonoBehaviour {
 			if( Random.value > 0.94f ) {
 				GameObject bonus = this.CreateBonus( Random.Range(1,4) );
 				Vector3 pos;
-				if( createBonus || createObst) {
+				if( fuel || obstacle) {
 					// The extra pickup goes 2 to 2.5 units above the fuel so the two do not
 					// overlap.
-					float val = createBonus.transform.position.y + Random.Range(2f, 2.5f);
+					float val = fuel.transform.position.y + Random.Range(2f, 2.5f);
 					pos = bonus.transform.position;
 					pos.y = val;
 					bonus.transform.position = pos;
 				}
 			}
-			generalTimer = Time.time + fuelTimerCoof + 1.8f;
+			generalTimer = Time.time + fuelTimerOffset + 1.8f;
 		}
 	}
 

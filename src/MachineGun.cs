@@ -107,9 +107,9 @@ public class MachineGun : MonoBehaviour {
 						if( hit.rigidbody.gameObject.layer != 8 || !Globals.player.warpFlag || Globals.player.bubbleFlag ){
 							GameObject bulletSpark = (GameObject)Object.Instantiate( Globals.data.prefabs.bulletSpark, hit.point, Quaternion.identity );
 							float sparkScaleX = bulletSpark.transform.localScale.x * sign;
-							Vector3 sc = bulletSpark.transform.localScale;
-							sc.x = sparkScaleX;
-							bulletSpark.transform.localScale = sc;
+							Vector3 sparkScale = bulletSpark.transform.localScale;
+							sparkScale.x = sparkScaleX;
+							bulletSpark.transform.localScale = sparkScale;
 						}
 					}
 

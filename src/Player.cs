@@ -76,13 +76,13 @@ public class Player : MonoBehaviour
         }
         GameObject[] obstacleMagnets;
         obstacleMagnets = GameObject.FindGameObjectsWithTag("ObstacleMagnet");
-        bool isObstacleMagnetInRage;
-        isObstacleMagnetInRage = false;
+        bool isObstacleMagnetInRange;
+        isObstacleMagnetInRange = false;
         for (int x = 0; x < obstacleMagnets.Length; x++) {
             // The magnet range of 2.5 units counts only while the shield is down and warp is off,
             // as the magnet pulls only then.
             if (Vector2.Distance(obstacleMagnets[x].transform.position, transform.position) < 2.5f && !warpFlag && !bubbleFlag) {
-                isObstacleMagnetInRage = true;
+                isObstacleMagnetInRange = true;
             }
         }
 
@@ -93,7 +93,7 @@ public class Player : MonoBehaviour
                 if (body.velocity.y < 0) {
                     // Inside magnet range the fall is not cancelled, but the flag is still set, so
                     // this press does not try again.
-                    if (!isObstacleMagnetInRage) {
+                    if (!isObstacleMagnetInRange) {
                         ragdoll.bodyInfo.SetVelocityY(0);
                     }
                     resetVelFlag = true;
@@ -121,7 +121,7 @@ public class Player : MonoBehaviour
             }
         } else {
             // When thrust is released, sideways drift stops, unless a magnet is in range.
-            if (!isObstacleMagnetInRage) {
+            if (!isObstacleMagnetInRange) {
                 body.velocity = body.velocity = new Vector2(0, body.velocity.y);
             }
             resetVelFlag = false;
@@ -179,9 +179,9 @@ public class Player : MonoBehaviour
 		public virtual void HideRoot ( Transform root  )
 		{
     foreach (Transform child in root) {
-        var ch2 = child.GetComponent(typeof(SpriteRenderer));
-        if (ch2) {
-            ((SpriteRenderer) ch2).enabled = false;
+        var sprite = child.GetComponent(typeof(SpriteRenderer));
+        if (sprite) {
+            ((SpriteRenderer) sprite).enabled = false;
         }
         HideRoot(child);
     }
@@ -201,9 +201,9 @@ public class Player : MonoBehaviour
 		public virtual void TeleportRoot ( Transform root, Vector2 pos  )
 		{
     foreach (Transform child in root) {
-        var ch2 = child.GetComponent(typeof(Rigidbody2D));
-        if (ch2) {
-            ((Rigidbody2D) ch2).MovePosition(pos);
+        var limb = child.GetComponent(typeof(Rigidbody2D));
+        if (limb) {
+            ((Rigidbody2D) limb).MovePosition(pos);
         }
         TeleportRoot(child, pos);
     }
