@@ -70,7 +70,7 @@ public class Bomber : MonoBehaviour {
 	}
 	
 	void DropBomb () {
-		GameObject bomb = Instantiate(Globals.data.prefabs.bomb, transform.position, Quaternion.identity) as GameObject;
+		Instantiate(Globals.data.prefabs.bomb, transform.position, Quaternion.identity);
 	}
 	
 	// However the bomber goes (flown off, blown up or cleared by a reset), another may come.

@@ -73,7 +73,7 @@ public class Environment : MonoBehaviour {
 		elementSprite.sprite = spr;
 		elementSprite.sortingOrder = (int)layerOrder;
 		element.transform.position = new Vector3(Globals.levelRightX*side,10,0);
-		if (side == 0) ((EnvMotor)element.GetComponent(typeof(EnvMotor))).camScroll = true;
+		if (side == 0) envMotor.camScroll = true;
 		// Sort order 50 marks foreground bushes, which get random size and transparency.
 		if (layerOrder == 50) {
 			float scale = Random.Range(0.8f,1.6f);

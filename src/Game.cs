@@ -99,7 +99,7 @@ public class Game : MonoBehaviour
                 startElementsPosition.y = 10.41f;
                 startElements.transform.position = startElementsPosition;
                 GameObject prerieBg = Instantiate(Globals.data.prefabs.prerieBg, Vector3.zero, Quaternion.identity) as GameObject;
-                prerieBg.gameObject.name = "PrerieBG";
+                prerieBg.name = "PrerieBG";
                 prerieBg.transform.parent = Globals.levelTop.transform;
                 Vector3 prerieBgPosition = prerieBg.transform.position;
                 prerieBgPosition.y = 0;

@@ -107,7 +107,7 @@ public class Globals : MonoBehaviour
     {
         if (Globals.gameState == State.game)
         {
-            GameObject grenade = Instantiate(Globals.data.prefabs.grenade, player.ragdoll.bodyInfo.body.limb.transform.position, Quaternion.identity) as GameObject;
+            Instantiate(Globals.data.prefabs.grenade, player.ragdoll.bodyInfo.body.limb.transform.position, Quaternion.identity);
             menu.btnGrenade.SetActive(false);
         }
     }

@@ -23,7 +23,7 @@ public class Head : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerExit2D(Collider2D col)
     {
-        if (col.collider2D.gameObject.layer == 10 || col.collider2D.gameObject.layer == 13)
+        if (col.gameObject.layer == 10 || col.gameObject.layer == 13)
             if (player.fuel > 0)
                 if (player.body.velocity.y < 0 && Globals.gameState != State.gameOver && Jetpack.thrustFlag)
                     ragdoll.bodyInfo.SetVelocityY(0);

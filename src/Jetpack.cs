@@ -55,8 +55,8 @@ public class Jetpack : MonoBehaviour {
 			// Unparent first so the pack stops following the player. Then make it dynamic and
 			// remove the hinge so physics takes over.
 			this.transform.parent = null;
-			(( Rigidbody2D)this.gameObject.GetComponent( typeof(Rigidbody2D ))).isKinematic = false;
-			Destroy ((HingeJoint2D)this.gameObject.GetComponent( typeof(HingeJoint2D) ));
+			this.rigidbody2D.isKinematic = false;
+			Destroy (this.gameObject.GetComponent( typeof(HingeJoint2D) ));
 			// Torque of -10 starts a clockwise tumble, which the relative force in FixedUpdate
 			// turns into a curved path.
 			this.rigidbody2D.AddTorque (-10 );

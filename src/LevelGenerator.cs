@@ -39,17 +39,15 @@ public class LevelGenerator : MonoBehaviour {
 				// If the fuel lies within 1 unit vertically of the line, it moves 1.5 to 2 units
 				// away from it. When the two are level, Mathf.Sign(0) is 1, so the fuel moves up.
 				if( Mathf.Abs(fuel.transform.position.y - line.transform.position.y) < 1 ){
-					float val = fuel.transform.position.y + Random.Range(1.5f, 2) * Mathf.Sign(fuel.transform.position.y - line.transform.position.y);
 					Vector3 pos = fuel.transform.position;
-					pos.y = val;
+					pos.y = fuel.transform.position.y + Random.Range(1.5f, 2) * Mathf.Sign(fuel.transform.position.y - line.transform.position.y);
 					fuel.transform.position = pos;
 				}
 			}
 			// With an obstacle row, the fuel is centred at x = 0.
 			if( obstacle ) {
-				int val = 0;
 				Vector3 pos = fuel.transform.position;
-				pos.x = val;
+				pos.x = 0;
 				fuel.transform.position = pos;
 			}
 
@@ -61,9 +59,8 @@ public class LevelGenerator : MonoBehaviour {
 				if( fuel || obstacle) {
 					// The extra pickup goes 2 to 2.5 units above the fuel so the two do not
 					// overlap.
-					float val = fuel.transform.position.y + Random.Range(2f, 2.5f);
 					pos = bonus.transform.position;
-					pos.y = val;
+					pos.y = fuel.transform.position.y + Random.Range(2f, 2.5f);
 					bonus.transform.position = pos;
 				}
 			}
@@ -110,9 +107,8 @@ public class LevelGenerator : MonoBehaviour {
 			newObj.transform.position = pos;
 
 			// Each piece is jittered vertically by up to ±0.5 around the row height.
-			float val = this.genHeight + Random.value - 0.5f;
 			Vector3 posY = newObj.transform.position;
-			posY.y = val;
+			posY.y = this.genHeight + Random.value - 0.5f;
 			newObj.transform.position = posY;
 
 			// Read before parenting, so localPosition still equals the world x.
@@ -137,15 +133,13 @@ public class LevelGenerator : MonoBehaviour {
 		GameObject newObj = (GameObject)Object.Instantiate( prefab, Vector3.zero, Quaternion.identity );
 		// Perlin noise sampled over time makes consecutive spawns drift smoothly sideways. This
 		// scaling keeps x roughly within ±(levelRightX - 0.5).
-		float val = (Mathf.PerlinNoise( Time.time/2, 0) - 0.5f) * ((float)Globals.levelRightX-0.5f) * 2;
-		float newPosX = val;
+		float newPosX = (Mathf.PerlinNoise( Time.time/2, 0) - 0.5f) * (Globals.levelRightX-0.5f) * 2;
 		Vector3 pos = newObj.transform.position;
 		pos.x = newPosX;
 		newObj.transform.position = pos;
 
-		float val0 = this.genHeight;
 		Vector3 posY = newObj.transform.position;
-		posY.y = val0;
+		posY.y = this.genHeight;
 		newObj.transform.position = posY;
 		if( newPosX < 0 ){
 			newObj.transform.parent = Globals.levelLeft.transform;
@@ -158,15 +152,13 @@ public class LevelGenerator : MonoBehaviour {
 
 	public void CreateFuel() {
 		GameObject newObj = (GameObject)Object.Instantiate( Globals.data.prefabs.fuelBonus, Vector3.zero, Quaternion.identity );
-		float val = (Mathf.PerlinNoise( Time.time/2, 0) - 0.5f) * ((float)Globals.levelRightX-0.5f) * 2;
-		float newPosX = val;
+		float newPosX = (Mathf.PerlinNoise( Time.time/2, 0) - 0.5f) * (Globals.levelRightX-0.5f) * 2;
 		Vector3 pos = newObj.transform.position;
 		pos.x = newPosX;
 		newObj.transform.position = pos;
 
-		float val0 = this.genHeight;
 		Vector3 posY = newObj.transform.position;
-		posY.y = val0;
+		posY.y = this.genHeight;
 		newObj.transform.position = posY;
 		if( newPosX < 0 ){
 			newObj.transform.parent = Globals.levelLeft.transform;
@@ -184,22 +176,19 @@ public class LevelGenerator : MonoBehaviour {
 		if( id == 3 ) prefabMain = Globals.data.prefabs.warpBonus;
 
 		GameObject newObj = (GameObject)Object.Instantiate( prefabMain, Vector3.zero, Quaternion.identity );
-		float val = (Mathf.PerlinNoise( Time.time/2, 0) - 0.5f) * ((float)Globals.levelRightX-0.5f) * 2;
-		float newPosX = val;
+		float newPosX = (Mathf.PerlinNoise( Time.time/2, 0) - 0.5f) * (Globals.levelRightX-0.5f) * 2;
 		Vector3 pos = newObj.transform.position;
 		pos.x = newPosX;
 		newObj.transform.position = pos;
 
-		float val0 = this.genHeight;
 		Vector3 posY = newObj.transform.position;
-		posY.y = val0;
+		posY.y = this.genHeight;
 		newObj.transform.position = posY;
 
 		// Grenade, bubble and warp pickups sit 1.7 above the row height. Fuel (id 0) stays on it.
 		if( id > 0 ) {
-			float val1 = newObj.transform.position.y + 1.7f;
 			Vector3 posY1 = newObj.transform.position;
-			posY1.y = val1;
+			posY1.y = newObj.transform.position.y + 1.7f;
 			newObj.transform.position = posY1;
 		}
 
@@ -216,15 +205,13 @@ public class LevelGenerator : MonoBehaviour {
 	public void CreateDoublePlatform() {
 		GameObject newObj = (GameObject)Object.Instantiate( Globals.data.prefabs.platformDouble, Vector3.zero, Quaternion.identity );
 		// The double platform uses a margin of 1 instead of 0.5, since it is wider.
-		float val = (Mathf.PerlinNoise( Time.time/2, 0) - 0.5f) * ((float)Globals.levelRightX-1) * 2;
-		float newPosX = val;
+		float newPosX = (Mathf.PerlinNoise( Time.time/2, 0) - 0.5f) * (Globals.levelRightX-1) * 2;
 		Vector3 pos = newObj.transform.position;
 		pos.x = newPosX;
 		newObj.transform.position = pos;
 
-		float val0 = this.genHeight;
 		Vector3 posY = newObj.transform.position;
-		posY.y = val0;
+		posY.y = this.genHeight;
 		newObj.transform.position = posY;
 		if( newPosX < 0 ){
 			newObj.transform.parent = Globals.levelLeft.transform;
@@ -249,14 +236,12 @@ public class LevelGenerator : MonoBehaviour {
 			}
 		}
 		GameObject newObj = (GameObject)Object.Instantiate( prefab, Vector3.zero, Quaternion.identity );
-		float newPosX = valX;
 		Vector3 pos = newObj.transform.position;
-		pos.x = newPosX;
+		pos.x = valX;
 		newObj.transform.position = pos;
 		
-		float val0 = this.genHeight;
 		Vector3 posY = newObj.transform.position;
-		posY.y = val0;
+		posY.y = this.genHeight;
 		newObj.transform.position = posY;
 		// The bomber is parented to levelRight and the other obstacles to levelTop.
 		if( prefab.Equals (Globals.data.prefabs.bomber) ){

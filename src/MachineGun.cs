@@ -23,21 +23,18 @@ public class MachineGun : MonoBehaviour {
 		// A gun on the left half is mirrored by a 180° yaw and pushed 2.82 further out. sign then
 		// flips the firing direction and bullet scale.
 		if( this.transform.position.x < 0 ) {
-			int val = 180;
 			Vector3 rot = transform.eulerAngles;
-			rot.y = val;
+			rot.y = 180;
 			transform.eulerAngles = rot;
 
-			float val0 = this.transform.position.x - 2.82f;
 			Vector3 posX = transform.position;
-			posX.x = val0;
+			posX.x = this.transform.position.x - 2.82f;
 			transform.position = posX;
 
 			this.sign = -1;
 		} else {
-			float val0 = this.transform.position.x + 2.82f;
 			Vector3 posX = transform.position;
-			posX.x = val0;
+			posX.x = this.transform.position.x + 2.82f;
 			transform.position = posX;
 		}
 	}
@@ -67,15 +64,13 @@ public class MachineGun : MonoBehaviour {
 			if( !this.audioShoot.isPlaying ) this.audioShoot.Play();
 			if( Time.time > this.shootTimer ) {
 				GameObject newObj = (GameObject)Object.Instantiate( Globals.data.prefabs.bullet, bulletEmitter.position, Quaternion.identity );
-				float val0 = newObj.transform.position.x + Random.Range (-0.2f, 0.2f);
 				Vector3 posX = newObj.transform.position;
-				posX.x = val0;
+				posX.x = newObj.transform.position.x + Random.Range (-0.2f, 0.2f);
 				newObj.transform.position = posX;
 				newObj.transform.parent = this.transform;
 
-				float val = newObj.transform.localScale.x * sign;
 				Vector3 scale = newObj.transform.localScale;
-				scale.x = val;
+				scale.x = newObj.transform.localScale.x * sign;
 				newObj.transform.localScale = scale;
 
 				((Bullet)newObj.GetComponent( typeof (Bullet))).sign = sign;
@@ -106,9 +101,8 @@ public class MachineGun : MonoBehaviour {
 					if( !hit.collider.name.Equals("Jetpack") ) {
 						if( hit.rigidbody.gameObject.layer != 8 || !Globals.player.warpFlag || Globals.player.bubbleFlag ){
 							GameObject bulletSpark = (GameObject)Object.Instantiate( Globals.data.prefabs.bulletSpark, hit.point, Quaternion.identity );
-							float sparkScaleX = bulletSpark.transform.localScale.x * sign;
 							Vector3 sparkScale = bulletSpark.transform.localScale;
-							sparkScale.x = sparkScaleX;
+							sparkScale.x = bulletSpark.transform.localScale.x * sign;
 							bulletSpark.transform.localScale = sparkScale;
 						}
 					}

@@ -12,9 +12,8 @@ public class Magnet : MonoBehaviour {
 		// by the aim in the first Update.
 		this.timer = Time.time + 1.5f;
 		this.isActive = true;
-		float val = Random.Range(0, 360f);
 		Vector3 rotZ = transform.eulerAngles;
-		rotZ.z = val;
+		rotZ.z = Random.Range(0, 360f);
 		transform.eulerAngles = rotZ;
 	}
 
@@ -23,8 +22,7 @@ public class Magnet : MonoBehaviour {
 		if( this.isActive ) {
 			alpha = 0.36f;
 			Color color = this.field.color;
-			float val = alpha;
-			color.a = val;
+			color.a = alpha;
 			this.field.color = color;
 			if( !this.audio.isPlaying ) this.audio.Play();
 		} else {
@@ -39,20 +37,16 @@ public class Magnet : MonoBehaviour {
 		if( Time.time > this.timer ) {
 			this.isActive = !this.isActive;
 			if( !this.isActive ) {
-					int val = 0;
 					Color color = this.field.color;
-					float val0 = val;
-					color.a = val0;
+					color.a = 0;
 					this.field.color = color;
 			}
 			this.timer = Time.time + 1.5f;
 		}
 
 		// Rotates so the magnet's down axis points at the player, with the sign giving the side.
-		float val1 = Vector2.Angle( -Vector2.up, (transform.position - Globals.player.body.transform.position)) * Mathf.Sign( transform.position.x - Globals.player.body.transform.position.x );
 		Vector3 rotZ = transform.eulerAngles;
-		float val2 = val1;
-		rotZ.z = val2;
+		rotZ.z = Vector2.Angle( -Vector2.up, (transform.position - Globals.player.body.transform.position)) * Mathf.Sign( transform.position.x - Globals.player.body.transform.position.x );
 		transform.eulerAngles = rotZ;
 	}
 
@@ -64,9 +58,8 @@ public class Magnet : MonoBehaviour {
 			col.rigidbody2D.AddForce( Vector2.Lerp ( (transform.position - col.transform.position)*speed, (transform.position - col.transform.position)*(speed/4 ), Vector2.Distance( transform.position, col.transform.position )/2.5f ));
 			float alpha = 0.9f;
 			Color color = this.field.color;
-			float val = alpha;
 			// Brightens the field while it is pulling. The next Update resets it to 0.36.
-			color.a = val;
+			color.a = alpha;
 			this.field.color = color;
 		}
 	}

@@ -113,7 +113,7 @@ public class Pipe : MonoBehaviour {
 	
 	void OnTriggerStay2D(Collider2D col){
 		//Player needs to die!
-		if(col.collider2D.gameObject.layer == 8){
+		if(col.gameObject.layer == 8){
 			// Kills only once the pipe is more than dist-0.5 from startPos, so a resting pipe is
 			// harmless.
 			if(!(Mathf.Abs(transform.position.x - startPos) <= dist - 0.5f)){

@@ -39,7 +39,7 @@ public class Player : MonoBehaviour
     if (fuel > 1f) {
         fuel = 1f;
     }
-    if (Globals.gameState == (State.game)) {
+    if (Globals.gameState == State.game) {
         if (Input.GetMouseButton(0) || Input.GetKey(KeyCode.UpArrow)) {
             if (!warpFlag) {
                 // Drains 0.15 of fuel per second of held input, so a full tank of 1 lasts about
@@ -65,19 +65,17 @@ public class Player : MonoBehaviour
 		
 		public virtual void FixedUpdate ()
 		{
-    	if (Globals.gameState == (State.game) && playerControls) {
+    	if (Globals.gameState == State.game && playerControls) {
         // In tilt mode and during warp, thrust comes only from the mouse button or the warp
         // itself.
         if (Globals.controlType == 2 || warpFlag) {
             playerMoveTop = false;
-            if (Input.GetMouseButton(0) || (warpFlag)) {
+            if (Input.GetMouseButton(0) || warpFlag) {
                 playerMoveTop = true;
             }
         }
-        GameObject[] obstacleMagnets;
-        obstacleMagnets = GameObject.FindGameObjectsWithTag("ObstacleMagnet");
-        bool isObstacleMagnetInRange;
-        isObstacleMagnetInRange = false;
+        GameObject[] obstacleMagnets = GameObject.FindGameObjectsWithTag("ObstacleMagnet");
+        bool isObstacleMagnetInRange = false;
         for (int x = 0; x < obstacleMagnets.Length; x++) {
             // The magnet range of 2.5 units counts only while the shield is down and warp is off,
             // as the magnet pulls only then.
@@ -99,8 +97,7 @@ public class Player : MonoBehaviour
                     resetVelFlag = true;
                 }
             }
-            Vector2 mouseAimVec;
-            mouseAimVec = startHit - (Vector2) Input.mousePosition;
+            Vector2 mouseAimVec = startHit - (Vector2) Input.mousePosition;
             float screenHalfX = (Screen.width / 2f);
             if (warpFlag) {
                 // During warp, lift is weaker and is applied only below y 3 and below upward speed
@@ -111,18 +108,18 @@ public class Player : MonoBehaviour
                     }
                 }
             } else {
-                body.AddForce(Vector2.up * (force));
+                body.AddForce(Vector2.up * force);
             }
             jetpack.Thrust(true);
             if (Globals.controlType == 1) {
                 // Horizontal speed follows the mouse: the screen centre gives 0 and either edge
                 // gives ±10.
-                body.velocity = body.velocity = new Vector2((Input.mousePosition.x - screenHalfX) / screenHalfX * 10f, body.velocity.y);
+                body.velocity = new Vector2((Input.mousePosition.x - screenHalfX) / screenHalfX * 10f, body.velocity.y);
             }
         } else {
             // When thrust is released, sideways drift stops, unless a magnet is in range.
             if (!isObstacleMagnetInRange) {
-                body.velocity = body.velocity = new Vector2(0, body.velocity.y);
+                body.velocity = new Vector2(0, body.velocity.y);
             }
             resetVelFlag = false;
             jetpack.Thrust(false);
@@ -130,16 +127,16 @@ public class Player : MonoBehaviour
 
         if (Globals.controlType == 1) {
             if (playerMoveLeft || Input.GetKey(KeyCode.LeftArrow)) {
-                body.velocity = body.velocity = new Vector2(-6, body.velocity.y);
+                body.velocity = new Vector2(-6, body.velocity.y);
             }
             if (playerMoveRight || Input.GetKey(KeyCode.RightArrow)) {
-                body.velocity = body.velocity = new Vector2(6, body.velocity.y);
+                body.velocity = new Vector2(6, body.velocity.y);
             }
         }
 
         if (Globals.controlType == 2) {
             // Tilt steering: a device tilt of 0.25 in acceleration.x gives a sideways speed of 8.
-            body.velocity = body.velocity = new Vector2(Input.acceleration.x * 32, body.velocity.y);
+            body.velocity = new Vector2(Input.acceleration.x * 32, body.velocity.y);
         }
     } 
 
@@ -153,10 +150,10 @@ public class Player : MonoBehaviour
 		{
     Globals.gameState = State.gameOver;
     ragdoll.SetRagdollState(1);
-    Destroy((HingeJoint2D) ragdoll.bodyInfo.shoulderL.limb.GetComponent(typeof(HingeJoint2D)));
-    Destroy((HingeJoint2D) ragdoll.bodyInfo.shoulderR.limb.GetComponent(typeof(HingeJoint2D)));
-    Destroy((HingeJoint2D) ragdoll.bodyInfo.thighL.limb.GetComponent(typeof(HingeJoint2D)));
-    Destroy((HingeJoint2D) ragdoll.bodyInfo.thighR.limb.GetComponent(typeof(HingeJoint2D)));
+    Destroy(ragdoll.bodyInfo.shoulderL.limb.GetComponent(typeof(HingeJoint2D)));
+    Destroy(ragdoll.bodyInfo.shoulderR.limb.GetComponent(typeof(HingeJoint2D)));
+    Destroy(ragdoll.bodyInfo.thighL.limb.GetComponent(typeof(HingeJoint2D)));
+    Destroy(ragdoll.bodyInfo.thighR.limb.GetComponent(typeof(HingeJoint2D)));
 		
 		}
 		
@@ -282,7 +279,7 @@ public class Player : MonoBehaviour
 		
 		public virtual void StartThrust ()
 		{
-			    body.AddForce(Vector2.up * (force));
+			    body.AddForce(Vector2.up * force);
 		}
 		
 		/// <summary>

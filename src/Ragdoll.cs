@@ -1,4 +1,3 @@
-using System;
 [System.Serializable]
 public class Ragdoll : UnityEngine.MonoBehaviour
 {
@@ -33,7 +32,7 @@ public class Ragdoll : UnityEngine.MonoBehaviour
     {
         // Only state 1 does anything; any other value leaves every joint and the torso as they
         // are, and no branch puts the limits back.
-        if ((state == 1))
+        if (state == 1)
         {
             {
                 // JointAngleLimits2D is a struct, so the limits are copied out, edited and written
@@ -184,32 +183,32 @@ public class Ragdoll : UnityEngine.MonoBehaviour
         (((UnityEngine.HingeJoint2D)this.bodyInfo.legR.limb.GetComponent(typeof(UnityEngine.HingeJoint2D)))).enabled = hingeState;
         (((UnityEngine.HingeJoint2D)this.bodyInfo.footL.limb.GetComponent(typeof(UnityEngine.HingeJoint2D)))).enabled = hingeState;
         (((UnityEngine.HingeJoint2D)this.bodyInfo.footR.limb.GetComponent(typeof(UnityEngine.HingeJoint2D)))).enabled = hingeState;
-        (((UnityEngine.Rigidbody2D)this.bodyInfo.head.limb.GetComponent(typeof(UnityEngine.Rigidbody2D)))).isKinematic = rigidState;
-        (((UnityEngine.Rigidbody2D)this.bodyInfo.body.limb.GetComponent(typeof(UnityEngine.Rigidbody2D)))).isKinematic = rigidState;
-        (((UnityEngine.Rigidbody2D)this.bodyInfo.shoulderL.limb.GetComponent(typeof(UnityEngine.Rigidbody2D)))).isKinematic = rigidState;
-        (((UnityEngine.Rigidbody2D)this.bodyInfo.shoulderR.limb.GetComponent(typeof(UnityEngine.Rigidbody2D)))).isKinematic = rigidState;
-        (((UnityEngine.Rigidbody2D)this.bodyInfo.forearmL.limb.GetComponent(typeof(UnityEngine.Rigidbody2D)))).isKinematic = rigidState;
-        (((UnityEngine.Rigidbody2D)this.bodyInfo.forearmR.limb.GetComponent(typeof(UnityEngine.Rigidbody2D)))).isKinematic = rigidState;
-        (((UnityEngine.Rigidbody2D)this.bodyInfo.thighL.limb.GetComponent(typeof(UnityEngine.Rigidbody2D)))).isKinematic = rigidState;
-        (((UnityEngine.Rigidbody2D)this.bodyInfo.thighR.limb.GetComponent(typeof(UnityEngine.Rigidbody2D)))).isKinematic = rigidState;
-        (((UnityEngine.Rigidbody2D)this.bodyInfo.legL.limb.GetComponent(typeof(UnityEngine.Rigidbody2D)))).isKinematic = rigidState;
-        (((UnityEngine.Rigidbody2D)this.bodyInfo.legR.limb.GetComponent(typeof(UnityEngine.Rigidbody2D)))).isKinematic = rigidState;
-        (((UnityEngine.Rigidbody2D)this.bodyInfo.footL.limb.GetComponent(typeof(UnityEngine.Rigidbody2D)))).isKinematic = rigidState;
-        (((UnityEngine.Rigidbody2D)this.bodyInfo.footR.limb.GetComponent(typeof(UnityEngine.Rigidbody2D)))).isKinematic = rigidState;
-        (((UnityEngine.Rigidbody2D)this.bodyInfo.jetpack.limb.GetComponent(typeof(UnityEngine.Rigidbody2D)))).isKinematic = rigidState;
-        ((UnityEngine.Component)this.bodyInfo.head.limb).collider2D.enabled = colState;
-        ((UnityEngine.Component)this.bodyInfo.body.limb).collider2D.enabled = colState;
-        ((UnityEngine.Component)this.bodyInfo.shoulderL.limb).collider2D.enabled = colState;
-        ((UnityEngine.Component)this.bodyInfo.shoulderR.limb).collider2D.enabled = colState;
-        ((UnityEngine.Component)this.bodyInfo.forearmL.limb).collider2D.enabled = colState;
-        ((UnityEngine.Component)this.bodyInfo.forearmR.limb).collider2D.enabled = colState;
-        ((UnityEngine.Component)this.bodyInfo.thighL.limb).collider2D.enabled = colState;
-        ((UnityEngine.Component)this.bodyInfo.thighR.limb).collider2D.enabled = colState;
-        ((UnityEngine.Component)this.bodyInfo.legL.limb).collider2D.enabled = colState;
-        ((UnityEngine.Component)this.bodyInfo.legR.limb).collider2D.enabled = colState;
-        ((UnityEngine.Component)this.bodyInfo.footL.limb).collider2D.enabled = colState;
-        ((UnityEngine.Component)this.bodyInfo.footR.limb).collider2D.enabled = colState;
-        ((UnityEngine.Component)this.bodyInfo.jetpack.limb).collider2D.enabled = colState;
+        this.bodyInfo.head.limb.isKinematic = rigidState;
+        this.bodyInfo.body.limb.isKinematic = rigidState;
+        this.bodyInfo.shoulderL.limb.isKinematic = rigidState;
+        this.bodyInfo.shoulderR.limb.isKinematic = rigidState;
+        this.bodyInfo.forearmL.limb.isKinematic = rigidState;
+        this.bodyInfo.forearmR.limb.isKinematic = rigidState;
+        this.bodyInfo.thighL.limb.isKinematic = rigidState;
+        this.bodyInfo.thighR.limb.isKinematic = rigidState;
+        this.bodyInfo.legL.limb.isKinematic = rigidState;
+        this.bodyInfo.legR.limb.isKinematic = rigidState;
+        this.bodyInfo.footL.limb.isKinematic = rigidState;
+        this.bodyInfo.footR.limb.isKinematic = rigidState;
+        this.bodyInfo.jetpack.limb.isKinematic = rigidState;
+        this.bodyInfo.head.limb.collider2D.enabled = colState;
+        this.bodyInfo.body.limb.collider2D.enabled = colState;
+        this.bodyInfo.shoulderL.limb.collider2D.enabled = colState;
+        this.bodyInfo.shoulderR.limb.collider2D.enabled = colState;
+        this.bodyInfo.forearmL.limb.collider2D.enabled = colState;
+        this.bodyInfo.forearmR.limb.collider2D.enabled = colState;
+        this.bodyInfo.thighL.limb.collider2D.enabled = colState;
+        this.bodyInfo.thighR.limb.collider2D.enabled = colState;
+        this.bodyInfo.legL.limb.collider2D.enabled = colState;
+        this.bodyInfo.legR.limb.collider2D.enabled = colState;
+        this.bodyInfo.footL.limb.collider2D.enabled = colState;
+        this.bodyInfo.footR.limb.collider2D.enabled = colState;
+        this.bodyInfo.jetpack.limb.collider2D.enabled = colState;
     }
 
     /// <summary>
