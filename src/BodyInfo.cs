@@ -129,11 +129,6 @@ public class BodyInfo
     footR.limb.velocity = tmp;
 		
 		}
-		
-		//Script function automatically added by UnityScript to support execution-order independence (see UnityScript.Lang.UnityRuntimeServices.EnsureSubclassInitialized)
-		public virtual void Main ()
-		{
-		}
 	
 	[System.Serializable]
 	public class Limb
@@ -160,11 +155,6 @@ public class BodyInfo
 			position = limb.transform.position;
 			rotation = limb.transform.eulerAngles.z;
 			
-			}
-			
-			//Script function automatically added by UnityScript to support execution-order independence (see UnityScript.Lang.UnityRuntimeServices.EnsureSubclassInitialized)
-			public virtual void Main ()
-			{
 			}
 	}
 }

@@ -11,9 +11,6 @@ public class Game : MonoBehaviour
     public Text distanceText;
     private float distance = 0;
 	
-	public Game() {
-	}
-	
 	public virtual void Start () {}
 	
 	public virtual void Update () {

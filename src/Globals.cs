@@ -4,8 +4,6 @@ using UnityEngine;
 [System.Serializable]
 public class Globals : MonoBehaviour
 {
-	public Globals() {
-	}
 	/// <summary>
 	/// Holds one of the State values.
 	/// </summary>

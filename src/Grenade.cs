@@ -7,9 +7,6 @@ public class Grenade : MonoBehaviour
     public SpriteRenderer flash;
     private bool isBlinking = false;
 
-	public Grenade() {
-	}
-	
 	public virtual void Start () {}
 	
 	public virtual void Update ()

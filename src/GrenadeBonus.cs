@@ -7,9 +7,6 @@ public class GrenadeBonus : MonoBehaviour
     private float scaleTimer;
     private float startScale;
 
-	public GrenadeBonus() {
-	}
-	
 	public virtual void Start () {}
 	
 	public virtual void Update ()

@@ -6,9 +6,6 @@ public class Head : MonoBehaviour
     private Ragdoll ragdoll;
     private Player player;
 
-	public Head() {
-	}
-	
 	public virtual void Start ()
     {
         ragdoll = (Ragdoll)this.transform.root.GetComponent(typeof(Ragdoll));

@@ -344,9 +344,4 @@ public class Player : MonoBehaviour
 		
 		
 		}
-		
-		//Script function automatically added by UnityScript to support execution-order independence (see UnityScript.Lang.UnityRuntimeServices.EnsureSubclassInitialized)
-		public virtual void Main ()
-		{
-		}
 }

@@ -11,10 +11,6 @@ public class Ragdoll : UnityEngine.MonoBehaviour
 
     public UnityEngine.GameObject ragdollRight;
 
-    public Ragdoll()
-    {
-    }
-
     /// <summary>
     /// Both directions start at -1. They are set here and nowhere else in the code shown.
     /// </summary>
@@ -222,9 +218,5 @@ public class Ragdoll : UnityEngine.MonoBehaviour
         // limits once. Pressing it again applies the same values again.
         if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Space))
             this.SetRagdollState(1);
-    }
-
-    public virtual void Main()
-    {
     }
 }
