@@ -59,8 +59,8 @@ public class Game : MonoBehaviour
             // the next reset can rebuild again.
             if (Time.time > timer + 1f && !resetFlag)
             {
-                // The jetpack is destroyed separately, so it is evidently not a child of the
-                // player object.
+                // The jetpack is destroyed on its own, as a disconnected one is no longer a child
+                // of the player object.
                 if (Globals.player.jetpack)
                     Destroy(Globals.player.jetpack.gameObject);
                 if (Globals.player)

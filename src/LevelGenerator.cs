@@ -229,7 +229,7 @@ public class LevelGenerator : MonoBehaviour {
 			valX = Random.Range(-1.7f, 1.7f);
 			prefab = Globals.data.prefabs.machineGun;
 			// A bomber only spawns while Bomber.bomberFlag is false. That limits it to one at a
-			// time, as far as that flag is cleared.
+			// time.
 			if( Random.value > 0.9f && !Bomber.bomberFlag) {
 				valX = 0;
 				prefab = Globals.data.prefabs.bomber;

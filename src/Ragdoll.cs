@@ -12,7 +12,7 @@ public class Ragdoll : UnityEngine.MonoBehaviour
     public UnityEngine.GameObject ragdollRight;
 
     /// <summary>
-    /// Both directions start at -1. They are set here and nowhere else in the code shown.
+    /// Both directions start at -1.
     /// </summary>
     public virtual void Start()
     {

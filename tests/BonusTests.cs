@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 9-11: the grenade, the bubble shield and the warp.
+/// The grenade, the bubble shield and the warp.
 /// </summary>
 public class BonusTests : Run {
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 4 and 5: flying and the fuel.
+/// Flying and the fuel.
 /// </summary>
 public class FlightTests : Run {
 

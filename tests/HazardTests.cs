@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 12 and 13: the hazards, death and the debug keys. Most run with the level held still and
+/// The hazards, death and the debug keys. Most run with the level held still and
 /// no gravity, so the player hovers where the hazard is placed.
 /// </summary>
 public class HazardTests : Run {

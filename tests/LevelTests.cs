@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 6-8: the level, the scenery and the fuel pickup.
+/// The level, the scenery and the fuel pickup.
 /// </summary>
 public class LevelTests : Run {
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 14-16: the reset after death, pause and home, the settings and the best score.
+/// The reset after death, pause and home, the settings and the best score.
 /// </summary>
 public class MenuTests : Run {
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on: Sys's helpers, an Explosive's delay and the pause's guard.
+/// The rules the game rests on: Sys's helpers, an Explosive's delay and the pause's guard.
 /// </summary>
 public class RuleTests : Run {
 

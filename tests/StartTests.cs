@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-3: the scene's start, the start of a run and the distance score.
+/// The scene's start, the start of a run and the distance score.
 /// </summary>
 public class StartTests : Run {
 
