@@ -114,12 +114,10 @@ namespace UnityEngine
 		public bool enabled = true;
 	}
 
-	/// <summary>Holds its parameters; plays no clips.</summary>
+	/// <summary>Plays no clips, so its parameters change nothing.</summary>
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { return parameters.TryGetValue(name, out bool value) && value; }
+		public void SetBool(string name, bool value) { }
 	}
 
 	/// <summary>Kept in a small file of key=value lines; setting the path reloads it.</summary>

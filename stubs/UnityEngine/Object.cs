@@ -89,7 +89,7 @@ namespace UnityEngine
 		/// <summary>Live, active scene objects only; the array's element type is the given type.</summary>
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			var found = Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(type.IsInstanceOfType).ToArray();
+			var found = Engine.All<Component>().Where(type.IsInstanceOfType).ToArray();
 			Array result = Array.CreateInstance(type, found.Length);
 			Array.Copy(found, result, found.Length);
 			return (Object[])result;

@@ -24,7 +24,6 @@ namespace UnityEngine
 		public bool isKinematic;
 		public bool fixedAngle;
 		public float mass = 1;
-		public float gravityScale = 1;
 		public float drag;
 		public float angularVelocity;
 		Vector2 force, impulse;
@@ -54,7 +53,7 @@ namespace UnityEngine
 		{
 			if (!isKinematic)
 			{
-				velocity += (Physics2D.gravity * gravityScale + force / mass) * dt + impulse / mass;
+				velocity += (Physics2D.gravity + force / mass) * dt + impulse / mass;
 				velocity *= Mathf.Clamp01(1 - drag * dt);
 				if (!fixedAngle)
 				{
