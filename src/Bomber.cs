@@ -61,9 +61,8 @@ public class Bomber : MonoBehaviour {
 			Vector2 velocity = rigidbody2D.velocity;
 			velocity.y = Globals.gameSpeed;
 			rigidbody2D.velocity = velocity;
-			// Above y = 10 it is off-screen, so clear bomberFlag to allow another bomber.
+			// Above y = 10 it is off-screen; OnDestroy then allows another bomber.
 			if (transform.position.y>10) {
-				Bomber.bomberFlag = false;
 				Destroy (gameObject);
 			}
 		}
